@@ -12,6 +12,35 @@ public partial class @InputSystem_Actions : IInputActionCollection2, IDisposable
     /// Provides access to the underlying asset instance.
     public InputActionAsset asset { get; }
 
+    public @InputSystem_Actions()
+    {
+        asset = InputActionAsset.FromJson(@"{
+    ""name"": ""InputSystem_Actions"",
+    ""maps"": [
+        {
+            ""name"": ""Play"",
+            ""actions"": [
+                { ""name"": ""New action"", ""type"": ""Button"" }
+            ],
+            ""bindings"": [
+                { ""path"": ""<Keyboard>/space"", ""groups"": ""Keyboard&Mouse"", ""action"": ""New action"" },
+                { ""path"": ""<Gamepad>/buttonSouth"", ""groups"": ""Gamepad"", ""action"": ""New action"" }
+            ]
+        }
+    ],
+    ""controlSchemes"": [
+        { ""name"": ""Keyboard&Mouse"", ""bindingGroup"": ""Keyboard&Mouse"" },
+        { ""name"": ""Gamepad"", ""bindingGroup"": ""Gamepad"" },
+        { ""name"": ""Touch"", ""bindingGroup"": ""Touch"" },
+        { ""name"": ""Joystick"", ""bindingGroup"": ""Joystick"" },
+        { ""name"": ""XR"", ""bindingGroup"": ""XR"" }
+    ]
+}");
+        // Play
+        m_Play = asset.FindActionMap("Play", throwIfNotFound: true);
+        m_Play_Newaction = m_Play.FindAction("New action", throwIfNotFound: true);
+    }
+
     /// Frees resources allocated by this wrapper instance.
     public void Dispose()
     {
@@ -93,6 +122,11 @@ public partial class @InputSystem_Actions : IInputActionCollection2, IDisposable
     {
         return asset.FindBinding(bindingMask, out action);
     }
+
+    // Play
+    private readonly InputActionMap m_Play;
+    private List<IPlayActions> m_PlayActionsCallbackInterfaces = new List<IPlayActions>();
+    private readonly InputAction m_Play_Newaction;
 
     /// Provides a new <see cref="PlayActions"/> wrapper for the "Play" action map.
     public PlayActions @play => new PlayActions(this);
@@ -252,5 +286,29 @@ public partial class @InputSystem_Actions : IInputActionCollection2, IDisposable
                 ReinitializeControlSchemes();
             return m_XRScheme;
         }
+    }
+
+    private bool m_SchemeInitialized;
+    private InputControlScheme m_KeyboardMouseScheme;
+    private InputControlScheme m_GamepadScheme;
+    private InputControlScheme m_TouchScheme;
+    private InputControlScheme m_JoystickScheme;
+    private InputControlScheme m_XRScheme;
+
+    /// Finds each control scheme of the asset by its name.
+    private void ReinitializeControlSchemes()
+    {
+        foreach (var scheme in asset.controlSchemes)
+        {
+            switch (scheme.name)
+            {
+                case "Keyboard&Mouse": m_KeyboardMouseScheme = scheme; break;
+                case "Gamepad": m_GamepadScheme = scheme; break;
+                case "Touch": m_TouchScheme = scheme; break;
+                case "Joystick": m_JoystickScheme = scheme; break;
+                case "XR": m_XRScheme = scheme; break;
+            }
+        }
+        m_SchemeInitialized = true;
     }
 }
