@@ -83,9 +83,8 @@ public class RobotController : MonoBehaviour
         // iterating.
         float[] solveIKresult = solver.SolveIK(target0Frame);
         
-        // The result holds one entry per joint per iteration, newest last, so taking the first
-        // Joints.Length values in order applies the first iteration's angles, and in reverse joint
-        // order.
+        // The result holds one entry per joint per iteration, last joint first, newest pass last,
+        // so joint k takes the last pass's entry at solveIKresult.Length - 1 - k.
         if (solveIKresult != null)
         {
             Debug.Log($"Solution received and assigned to variable 'solveIKresult'");
@@ -93,7 +92,7 @@ public class RobotController : MonoBehaviour
             int counter = 0;
             foreach (var j in Joints)
             {
-                j.SetValue(solveIKresult[counter++]);
+                j.SetValue(solveIKresult[solveIKresult.Length - 1 - counter++]);
             }
         } else {
             Debug.Log($"SolveIK Failed!");

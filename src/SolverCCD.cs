@@ -33,9 +33,8 @@ public class SolverCCD
                 Debug.Log($"To target {toTarget}");
                 Debug.Log($"Target{target.Position}");
                 Debug.Log($"End effector{EndEffector.position}");
-                // Solved only when every joint lies within tolerance of the target position, as
-                // measured from the joint itself, not the end effector.
-                if (toTarget.magnitude > PositionTolerance)
+                // Solved only when the end effector lies within tolerance of the target position.
+                if ((target.Position - EndEffector.position).magnitude > PositionTolerance)
                     solved = false;
 
                 Vector3 axis = Vector3.zero;
@@ -121,5 +120,7 @@ public class SolverCCD
 
     private void ApplyJointLimits()
     {
+        // SetValue clamps each angle into MinLimit .. MaxLimit.
+        foreach (var joint in Joints) joint.SetValue(joint.GetValue());
     }
 }

@@ -39,6 +39,17 @@ public class SolverTests : EngineTest
     }
 
     [Fact]
+    public void SolveIKStopsAfterOnePassOnceTheEndEffectorIsOnTheTarget()
+    {
+        var target = new Frame { Position = new Vector3(0, 2, 0), Rotation = Quaternion.identity };
+
+        float[] angles = Chain().SolveIK(target);
+
+        Assert.Equal(new[] { 0f, 0f }, angles);
+        Assert.Contains("Solved!", Lines);
+    }
+
+    [Fact]
     public void SolveIKWithoutJointsReturnsNull()
     {
         var solver = new SolverCCD { Joints = new RobotJoint[0] };
