@@ -22,4 +22,21 @@ public class RobotArmController : MonoBehaviour
     public Slider sliderJ4;
     public Slider sliderJ5;
     public Slider sliderJ6;
+
+    void Start()
+    {
+        // Each slider's value, in degrees, becomes its joint's local rotation about the joint's axis.
+        Drive(sliderJ1, J1, Axis.Y);
+        Drive(sliderJ2, J2, Axis.Z);
+        Drive(sliderJ3, J3, Axis.Z);
+        Drive(sliderJ4, J4, Axis.X);
+        Drive(sliderJ5, J5, Axis.Z);
+        Drive(sliderJ6, J6, Axis.X);
+    }
+
+    private void Drive(Slider slider, Transform joint, Axis axis)
+    {
+        Vector3 direction = axis == Axis.X ? Vector3.right : axis == Axis.Y ? Vector3.up : Vector3.forward;
+        slider.onValueChanged.AddListener(degrees => joint.localRotation = Quaternion.AngleAxis(degrees, direction));
+    }
 }
