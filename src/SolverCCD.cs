@@ -31,6 +31,7 @@ public class SolverCCD
                 Debug.Log($"TARGET FRAME: {target.Position}\t{target.Rotation}");
                 Vector3 toTarget = target.Position - Joints[i].JointTransform.position;
                 Debug.Log($"To target {toTarget}");
+                Vector3 toEnd = EndEffector.position - Joints[i].JointTransform.position;
                 Debug.Log($"Target{target.Position}");
                 Debug.Log($"End effector{EndEffector.position}");
                 // Solved only when the end effector lies within tolerance of the target position.
@@ -44,14 +45,14 @@ public class SolverCCD
                 switch (Joints[i].Axis)
                 {
                         case RobotJoint.RotationAxis.X:
-                            axis = (Joints[i].JointTransform.right * -1f).normalized;
+                            axis = Joints[i].JointTransform.right.normalized;
                             // The last joint may move 15 degrees per pass, the others 6.
                             step = (i == Joints.Length - 1) ? WristMaxStepDegrees : MaxStepDegrees;
                             currentAngle = Joints[i].GetValue();
 
-                            target.Rotation.ToAngleAxis(out angle, out Vector3 targetAxis);
-                            // Maps the angle into the range -180 to 180 so the step clamp keeps
-                            // the sign; 270 becomes -90.
+                            angle = Vector3.SignedAngle(Vector3.ProjectOnPlane(toEnd, axis), Vector3.ProjectOnPlane(toTarget, axis), axis);
+                            // The turn about axis that brings the end effector toward the target,
+                            // -180 to 180, so the step clamp keeps the sign.
                             if (angle >= 180f) angle -= 360f;   // normalisasi
                             angle = Mathf.Clamp(angle, -step, step);
 
@@ -70,7 +71,7 @@ public class SolverCCD
                             step = (i == Joints.Length - 1) ? WristMaxStepDegrees : MaxStepDegrees;
                             currentAngle = Joints[i].GetValue();
 
-                            target.Rotation.ToAngleAxis(out angle, out targetAxis);
+                            angle = Vector3.SignedAngle(Vector3.ProjectOnPlane(toEnd, axis), Vector3.ProjectOnPlane(toTarget, axis), axis);
                             if (angle >= 180f) angle -= 360f;   // normalisasi
                             angle = Mathf.Clamp(angle, -step, step);
                             if (angle > -0.5 && angle < 0.5) { angle = 0; }
@@ -80,11 +81,11 @@ public class SolverCCD
                         break;
                         
                         case RobotJoint.RotationAxis.Z:
-                            axis = (Joints[i].JointTransform.forward * -1f).normalized;
+                            axis = Joints[i].JointTransform.forward.normalized;
                             step = (i == Joints.Length - 1) ? WristMaxStepDegrees : MaxStepDegrees;
                             currentAngle = Joints[i].GetValue();
 
-                            target.Rotation.ToAngleAxis(out angle, out targetAxis);
+                            angle = Vector3.SignedAngle(Vector3.ProjectOnPlane(toEnd, axis), Vector3.ProjectOnPlane(toTarget, axis), axis);
                             if (angle >= 180f) angle -= 360f;   // normalisasi
                             angle = Mathf.Clamp(angle, -step, step);
                             if (angle > -0.5 && angle < 0.5) { angle = 0; }

@@ -31,6 +31,20 @@ namespace UnityEngine
         /// <summary>Interpolates from a to b, t clamped to 0..1.</summary>
         public static Vector3 Lerp(Vector3 a, Vector3 b, float t) => a + (b - a) * Mathf.Clamp(t, 0f, 1f);
 
+        /// <summary>v less its part along normal.</summary>
+        public static Vector3 ProjectOnPlane(Vector3 v, Vector3 normal) => v - normal.normalized * Dot(v, normal.normalized);
+
+        /// <summary>Degrees from one direction to the other, 0 to 180, negative where the turn about axis is the other way.</summary>
+        public static float SignedAngle(Vector3 from, Vector3 to, Vector3 axis)
+        {
+            float lengths = from.magnitude * to.magnitude;
+            float angle = lengths < 1e-15f ? 0f : MathF.Acos(Mathf.Clamp(Dot(from, to) / lengths, -1f, 1f)) * 180f / MathF.PI;
+            var cross = new Vector3(from.y * to.z - from.z * to.y, from.z * to.x - from.x * to.z, from.x * to.y - from.y * to.x);
+            return Dot(axis, cross) < 0f ? -angle : angle;
+        }
+
+        private static float Dot(Vector3 a, Vector3 b) => a.x * b.x + a.y * b.y + a.z * b.z;
+
         public override string ToString() => Format("F2", x, y, z);
 
         internal static string Format(string format, params float[] values) =>

@@ -15,9 +15,10 @@ public class SceneTests : EngineTest
     }
 
     [Fact]
-    public void StartSetsEachJointToTheSolversLastPass()
+    public void StartSolvesTowardTarget0AndSetsEachJointToTheSolversLastPass()
     {
         EngineLoop.Run(0);
+        Assert.True((robot.EndEffector.position - robot.Target0.position).magnitude < 0.005f);
 
         // The solver logs what it returns as "Angle i: value", one a joint a pass, last joint first.
         float[] angles = Lines.Where(l => l.StartsWith("Angle ")).Select(l => float.Parse(l.Split(": ")[1])).ToArray();

@@ -3,7 +3,7 @@ using Xunit;
 
 public class SolverTests : EngineTest
 {
-    /// <summary>A base joint about Y, a wrist about Z a metre above, and an end effector a metre above that.</summary>
+    /// <summary>A base joint about X, a wrist about Z a metre above, and an end effector a metre above that.</summary>
     private static SolverCCD Chain()
     {
         Transform j1 = new GameObject("J1").transform, j2 = new GameObject("J2").transform, tip = new GameObject("Tip").transform;
@@ -15,7 +15,7 @@ public class SolverTests : EngineTest
         {
             Joints = new[]
             {
-                new RobotJoint { JointTransform = j1, Axis = RobotJoint.RotationAxis.Y },
+                new RobotJoint { JointTransform = j1, Axis = RobotJoint.RotationAxis.X },
                 new RobotJoint { JointTransform = j2, Axis = RobotJoint.RotationAxis.Z, MinLimit = -20, MaxLimit = 20 },
             },
             EndEffector = tip,
@@ -23,15 +23,15 @@ public class SolverTests : EngineTest
         };
     }
 
-    // The target's angle, normalised to -180..180, steps each joint by up to 6 degrees a pass and the
-    // last joint by up to 15, within its limits; under half a degree is dropped.
+    // Each joint turns toward the target about its axis, by up to 6 degrees a pass and the last joint
+    // by up to 15, within its limits; under half a degree is dropped.
     [Theory]
-    [InlineData(30f, new[] { 15f, 6f, 20f, 12f })]
-    [InlineData(270f, new[] { -15f, -6f, -20f, -12f })]
-    [InlineData(0.4f, new[] { 0f, 0f, 0f, 0f })]
-    public void SolveIKStepsEachJointLastToFirstEveryPass(float targetAngle, float[] expected)
+    [InlineData(-1f, 1f, 1f, new[] { 15f, 6f, 20f, 12f })]
+    [InlineData(1f, 1f, 1f, new[] { -15f, 6f, -20f, 12f })]
+    [InlineData(0.008f, 2f, 0f, new[] { 0f, 0f, 0f, 0f })]
+    public void SolveIKStepsEachJointLastToFirstEveryPass(float x, float y, float z, float[] expected)
     {
-        var target = new Frame { Position = new Vector3(5, 5, 5), Rotation = Quaternion.AngleAxis(targetAngle, Vector3.up) };
+        var target = new Frame { Position = new Vector3(x, y, z), Rotation = Quaternion.identity };
 
         float[] angles = Chain().SolveIK(target);
 
