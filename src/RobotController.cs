@@ -174,14 +174,14 @@ public class RobotController : MonoBehaviour
 
         // Move robot arm to pick position
         Debug.Log($"[{Time.time}] Move to original position to \"{from.name}\" in 2s");
-        Frame path1 = new Frame {
+        Frame pickFrame = new Frame {
             Position = objectToManipulate.position,
             Rotation = graspOrientation
         };
         // Thirty identical frames make the arm hold the pick pose instead of moving along a path.
-        Frame[] path1_full = planner.RepeatFrame(path1, 30);
+        Frame[] pickPath = planner.RepeatFrame(pickFrame, 30);
 
-        foreach (Frame f in path1_full) {
+        foreach (Frame f in pickPath) {
             PrintFrame(f);
         }
         yield break;
