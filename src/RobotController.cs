@@ -87,15 +87,15 @@ public class RobotController : MonoBehaviour
         // so joint k takes the last pass's entry at solveIKresult.Length - 1 - k.
         if (solveIKresult != null)
         {
-            Debug.Log($"Solution received and assigned to variable 'solveIKresult'");
-            Debug.Log($"Joints Angles set!");
+            Debug.Log("Solution received and assigned to variable 'solveIKresult'");
+            Debug.Log("Joints Angles set!");
             int counter = 0;
             foreach (var j in Joints)
             {
                 j.SetValue(solveIKresult[solveIKresult.Length - 1 - counter++]);
             }
         } else {
-            Debug.Log($"SolveIK Failed!");
+            Debug.Log("SolveIK Failed!");
         }
         Debug.Log("Test target frame Target0 end");
         

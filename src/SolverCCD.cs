@@ -67,7 +67,7 @@ public class SolverCCD
                         break;
                         
                         case RobotJoint.RotationAxis.Y:
-                            axis = (Joints[i].JointTransform.up).normalized;
+                            axis = Joints[i].JointTransform.up.normalized;
                             step = (i == Joints.Length - 1) ? WristMaxStepDegrees : MaxStepDegrees;
                             currentAngle = Joints[i].GetValue();
 
