@@ -32,7 +32,11 @@ namespace UnityEngine
         public static Vector3 Lerp(Vector3 a, Vector3 b, float t) => a + (b - a) * Mathf.Clamp(t, 0f, 1f);
 
         /// <summary>v less its part along normal.</summary>
-        public static Vector3 ProjectOnPlane(Vector3 v, Vector3 normal) => v - normal.normalized * Dot(v, normal.normalized);
+        public static Vector3 ProjectOnPlane(Vector3 v, Vector3 normal)
+        {
+            Vector3 unit = normal.normalized;
+            return v - unit * Dot(v, unit);
+        }
 
         /// <summary>Degrees from one direction to the other, 0 to 180, negative where the turn about axis is the other way.</summary>
         public static float SignedAngle(Vector3 from, Vector3 to, Vector3 axis)
